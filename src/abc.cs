@@ -1,0 +1,22 @@
+using UnityEngine;
+public class abc : MonoBehaviour
+{
+    public GameObject target;
+    public float damping = 1;
+    Vector3 offset;
+
+    void Start()
+    {
+        offset = new Vector3(target.transform.position.x, target.transform.position.y, 0) - transform.position;
+    }
+    void LateUpdate()
+    {
+        float currentAngle = transform.eulerAngles.y;
+        float desiredAngle = target.transform.eulerAngles.y;
+        // The start offset is always turned by a fixed 208-degree yaw, so the target's heading is
+        // not followed.
+        Quaternion rotation = Quaternion.Euler(0, 208, 0);
+        transform.position = target.transform.position - (rotation * offset);
+        transform.LookAt(target.transform);
+    }
+}
