@@ -116,11 +116,11 @@ public class IngameGui : MonoBehaviour {
 
 	public void next_btn_pressed(){
 		level_no=level_no+1;
-		// After the last level it starts loading main_menu, but then still goes on to load scene
-		// "1".
+		// After the last level it goes back to main_menu.
 		if(level_no==22){
 			loading_panel.SetActive(true);
 			loading_panel.SendMessage("start_loading","main_menu");
+			return;
 		}
 		game_data.Instance.level_no=level_no;
 		loading_panel.SetActive(true);
@@ -386,10 +386,9 @@ public class IngameGui : MonoBehaviour {
 		if(game_ended_bool){
 			return;
 		}
-		// Seconds here are rounded by the "00" format rather than floored, so a value like 59.6
-		// shows as 60. The end screens floor instead.
+		// Seconds are floored, as on the end screens, so a value like 59.6 shows as 59.
 		string minutes = Mathf.Floor (time_remain / 60).ToString ("00");
-	    string seconds = (time_remain % 60).ToString ("00");
+	    string seconds = Mathf.Floor (time_remain % 60).ToString ("00");
 
 		string string_time = minutes+":" + seconds;
 

@@ -42,11 +42,9 @@ public class game_starter : MonoBehaviour
 
         }
 
-        // The flag is stored as soon as the tip appears, so it shows only on the first level-one
-        // load.
+        // The tip shows on level one until start_the_game hides it and stores the flag.
         if (game_data.Instance.level_no == 1 && PlayerPrefs.GetInt("info") == 0) {
             info.SetActive(true);
-            PlayerPrefs.SetInt("info", 1);
         }
 
     }

@@ -1,0 +1,5 @@
+public class GameManager1
+{
+    public static bool isMusicMute;
+    public static bool isSoundMute;
+}

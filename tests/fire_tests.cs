@@ -1,0 +1,72 @@
+using DigitalRuby.PyroParticles;
+using UnityEngine;
+using Xunit;
+
+public class fire_tests : game_test
+{
+    [Fact]
+    public void a_base_effect_expires_and_is_destroyed()
+    {
+        var prefab = Engine.Prefab("flash");
+        var script = prefab.AddComponent<FireBaseScript>();
+        script.StartTime = 1;
+        script.Duration = 2;
+        script.StopTime = 3;
+        var effect = Object.Instantiate(prefab);
+        frames(5.9f);
+        Assert.True(effect != null);
+        frames(0.2f);
+        Assert.True(effect == null);
+    }
+
+    [Fact]
+    public void a_constant_effect_loops_its_audio_until_it_is_stopped()
+    {
+        var prefab = Engine.Prefab("fire");
+        prefab.AddComponent<AudioSource>();
+        prefab.AddComponent<FireConstantBaseScript>();
+        var effect = Object.Instantiate(prefab).GetComponent<FireConstantBaseScript>();
+        var audio = effect.GetComponent<AudioSource>();
+        frames(0.5f);
+        Assert.True(audio.isPlaying && audio.loop);
+        Assert.InRange(audio.volume, 0.4f, 0.6f);
+        frames(60);
+        Assert.True(effect != null && audio.isPlaying);
+        Assert.Equal(1, audio.volume);
+
+        effect.Stop();
+        frames(1.5f);
+        Assert.InRange(audio.volume, 0.4f, 0.6f);
+        frames(1.52f);
+        Assert.False(audio.isPlaying);
+        Assert.True(effect == null);
+    }
+
+    [Fact]
+    public void a_projectile_hitting_an_enemy_kills_it_and_stops()
+    {
+        var enemy = new GameObject("enemy") { tag = "Enemy" };
+        var health = enemy.AddComponent<HealthSystem>();
+        var body = enemy.AddComponent<Rigidbody>();
+        enemy.AddComponent<BoxCollider>();
+        var prefab = Engine.Prefab("projectile");
+        prefab.AddComponent<FireProjectileScript>();
+        var tip = new GameObject("tip");
+        tip.transform.SetParent(prefab.transform);
+        tip.AddComponent<BoxCollider>();
+        tip.AddComponent<FireCollisionForwardScript>();
+
+        enemy.transform.position = new Vector3(0, 0, 3);
+        var projectile = Object.Instantiate(prefab);
+        frames(0.02f);
+        Assert.Equal(100, health.Hp);
+        enemy.transform.position = Vector3.zero;
+        frames(0.02f);
+        Assert.False(body.detectCollisions || body.useGravity);
+        Assert.Equal(0, health.Hp);
+        frames(2.9f);
+        Assert.True(projectile != null);
+        frames(0.2f);
+        Assert.True(projectile == null);
+    }
+}
