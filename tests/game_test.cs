@@ -2,17 +2,23 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 // The stand-in engine's state is static, so tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test starts from an empty scene, empty prefs and timeScale 1.
+/// Each test starts from an empty scene, empty prefs and timeScale 1, and can load the host's scenes.
 /// </summary>
 public abstract class game_test
 {
     protected readonly StringWriter log = new StringWriter();
+
+    static game_test()
+    {
+        SceneManager.sceneLoaded += scenes.build;
+    }
 
     protected game_test()
     {
