@@ -88,6 +88,7 @@ namespace UnityEngine
             }
         }
 
+        // Start goes to each awake script that has not started; the other messages to those that have.
         static void run(string message, bool starting)
         {
             var behaviours = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();

@@ -61,7 +61,6 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject;
-        public Collider collider;
     }
 
     public static class Physics
@@ -75,11 +74,11 @@ namespace UnityEngine
                     continue;
                 }
                 // Projecting back and forth between the segment and the box closes in on their nearest points.
+                var segment = end - start;
+                float length = segment.x * segment.x + segment.y * segment.y + segment.z * segment.z;
                 var p = start;
                 for (int i = 0; i < 16; i++) {
                     var q = collider.closest(p);
-                    var segment = end - start;
-                    float length = segment.x * segment.x + segment.y * segment.y + segment.z * segment.z;
                     float t = length == 0 ? 0 : ((q.x - start.x) * segment.x + (q.y - start.y) * segment.y + (q.z - start.z) * segment.z) / length;
                     p = start + segment * Math.Clamp(t, 0, 1);
                 }
@@ -102,8 +101,8 @@ namespace UnityEngine
                     if (!overlap || !(body(a) || body(b))) {
                         touching.Remove((a, b));
                     } else if (touching.Add((a, b))) {
-                        a.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = b.gameObject, collider = b }, SendMessageOptions.DontRequireReceiver);
-                        b.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = a.gameObject, collider = a }, SendMessageOptions.DontRequireReceiver);
+                        a.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = b.gameObject }, SendMessageOptions.DontRequireReceiver);
+                        b.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = a.gameObject }, SendMessageOptions.DontRequireReceiver);
                     }
                 }
             }
