@@ -39,6 +39,9 @@ public abstract class game_test
 
     protected static bool shown(string name) => GameObject.Find(name) != null;
 
+    // A panel of the host's scene, found even while it is hidden.
+    protected static GameObject panel(string name) => scenes.panels.Find(p => p.name == name);
+
     protected static int count(string name) => UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Count(t => t.name == name);
 
     protected static void near(Vector3 expected, Vector3 actual)

@@ -5,8 +5,6 @@ using Xunit;
 
 public class level_tests : game_test
 {
-    static GameObject panel(string name) => scenes.panels.Find(p => p.name == name);
-
     // Loads level `level` with `progress` levels unlocked, runs its first frame and starts it.
     static IngameGui play(int level, int progress = 1)
     {

@@ -122,7 +122,7 @@ public class main_menu_tests : game_test
     public void the_loading_screen_counts_up_holds_at_99_and_switches_scenes()
     {
         SceneManager.LoadScene("main_menu");
-        var loading_panel = scenes.panels.Single(p => p.name == "loading_panel");
+        var loading_panel = panel("loading_panel");
         loading_panel.SetActive(true);
         var loading = loading_panel.GetComponent<loading_text>();
         loading.start_loading("1");
@@ -144,7 +144,7 @@ public class main_menu_tests : game_test
     public void reloading_loads_the_current_scene_again()
     {
         SceneManager.LoadScene("main_menu");
-        var old = scenes.panels.Single(p => p.name == "loading_panel");
+        var old = panel("loading_panel");
         old.SetActive(true);
         old.GetComponent<loading_text>().start_loading_loaded();
         frames(1);
