@@ -425,7 +425,7 @@ public class IngameGui : MonoBehaviour {
 		temp+=100;
 		PlayerPrefs.SetInt("total_coins",temp);
          total_coins =  total_coins + 100;
-		game_end_total_coins.text = total_coins.ToString ();
+		game_end_total_coins.text = (level_coins + 100).ToString ();
 	}
 
     public void share_close_btn() {
