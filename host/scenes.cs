@@ -80,7 +80,7 @@ public static class scenes
         follow.right_obj = obj("right_anchor", position: new Vector3(2, 3, -6));
         follow.left_obj = obj("left_anchor", position: new Vector3(-2, 3, -6));
         var orbit_camera = obj("camera_2", active: false);
-        var orbit = add<abc>(orbit_camera);
+        var orbit = add<fixed_angle_camera>(orbit_camera);
 
         var gui_obj = obj("Ingamegui", tag: "Ingamegui");
         add<GameManager>(gui_obj);

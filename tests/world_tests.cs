@@ -45,7 +45,7 @@ public class world_tests : game_test
     public void the_orbit_camera_keeps_its_offset_turned_208_degrees()
     {
         var target = obj("target", new Vector3(2, 0, 3));
-        var orbit = obj("orbit", new Vector3(0, 5, -10)).AddComponent<abc>();
+        var orbit = obj("orbit", new Vector3(0, 5, -10)).AddComponent<fixed_angle_camera>();
         orbit.target = target;
         Engine.Frame();
         near(new Vector3(8.4606f, 5, 10.8906f), orbit.transform.position);

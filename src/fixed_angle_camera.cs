@@ -1,5 +1,5 @@
 using UnityEngine;
-public class abc : MonoBehaviour
+public class fixed_angle_camera : MonoBehaviour
 {
     public GameObject target;
     public float damping = 1;
