@@ -541,14 +541,14 @@ public class IngameGui : MonoBehaviour {
 			Camera.main.SendMessage("Click");
 			isMusicMute=true;
 			PlayerPrefs.SetString("Music","yes");
-			GameManager1.isMusicMute=true;
+			GameManager.isMusicMute=true;
 		}
 		else
 		{
 			Camera.main.SendMessage("Click");
 			isMusicMute=false;
 			PlayerPrefs.SetString("Music","no");
-			GameManager1.isMusicMute=false;
+			GameManager.isMusicMute=false;
 		}
 		
 		button_clicked.SendMessage("sprite_swap");
@@ -560,13 +560,13 @@ public class IngameGui : MonoBehaviour {
 		{
 			isSoundMute=true;
 			PlayerPrefs.SetString("Sound","yes");
-			GameManager1.isSoundMute=true;
+			GameManager.isSoundMute=true;
 		}
 		else
 		{
 			isSoundMute=false;
 			PlayerPrefs.SetString("Sound","no");
-			GameManager1.isSoundMute=false;
+			GameManager.isSoundMute=false;
 		}
 		
 		sound_btnClicked.SendMessage("sprite_swap2");

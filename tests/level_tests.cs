@@ -252,16 +252,16 @@ public class level_tests : game_test
     {
         var gui = play(1);
         gui.music_clicked(gui.gameObject);
-        Assert.True(GameManager1.isMusicMute);
+        Assert.True(GameManager.isMusicMute);
         Assert.Equal("yes", PlayerPrefs.GetString("Music"));
         gui.music_clicked(gui.gameObject);
-        Assert.False(GameManager1.isMusicMute);
+        Assert.False(GameManager.isMusicMute);
         Assert.Equal("no", PlayerPrefs.GetString("Music"));
         gui.sound_clicked(gui.gameObject);
-        Assert.True(GameManager1.isSoundMute);
+        Assert.True(GameManager.isSoundMute);
         Assert.Equal("yes", PlayerPrefs.GetString("Sound"));
         gui.sound_clicked(gui.gameObject);
-        Assert.False(GameManager1.isSoundMute);
+        Assert.False(GameManager.isSoundMute);
         Assert.Equal("no", PlayerPrefs.GetString("Sound"));
     }
 
