@@ -169,7 +169,6 @@ public class IngameGui : MonoBehaviour {
 		int medic_count= PlayerPrefs.GetInt("Player_Medic");
 		if(medic_count>0){
 			store_controller.use_medic_kit ();
-			int max = GameObject.FindGameObjectWithTag("Player").GetComponent<HealthSystem>().MaxHp;
 			GameObject.FindGameObjectWithTag("Player").GetComponent<HealthSystem>().AddHealth(100);
 		}
 		else{

@@ -37,7 +37,6 @@ public class TimeControllerSwordAttack : MonoBehaviour
     {
      total_time=end_time - Time.time;
      time_change_at=time_change_at-1;
-     var time_now=Mathf.RoundToInt(total_time);
      Hurricane_Time.text = string.Empty+Mathf.RoundToInt(total_time);
      // When time runs out the text is cleared and updates stop until Start_Work is called again.
      if(total_time<=0)

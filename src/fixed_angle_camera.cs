@@ -11,8 +11,6 @@ public class fixed_angle_camera : MonoBehaviour
     }
     void LateUpdate()
     {
-        float currentAngle = transform.eulerAngles.y;
-        float desiredAngle = target.transform.eulerAngles.y;
         // The start offset is always turned by a fixed 208-degree yaw, so the target's heading is
         // not followed.
         Quaternion rotation = Quaternion.Euler(0, 208, 0);
