@@ -22,7 +22,7 @@ public class CameraFollowRotate : MonoBehaviour
     {
         GameObject player = GameObject.FindGameObjectWithTag("Player");
         if (player != null) {
-            target = player.gameObject.transform;
+            target = player.transform;
         }
         // This runs once only, so it is one small Lerp step, not a snap: 0.1 × 0.02 s moves 0.2%
         // of the way.

@@ -6,8 +6,6 @@ public class DS_Decals : Decals
 	protected override DecalsMeshRenderer AddDecalsMeshRendererComponentToGameObject(GameObject a_GameObject)
 	{
 		// Renderers created by this class are always the DS_DecalsMeshRenderer subclass.
-		DecalsMeshRenderer instance = a_GameObject.AddComponent<DS_DecalsMeshRenderer>();
-
-		return instance;
+		return a_GameObject.AddComponent<DS_DecalsMeshRenderer>();
 	}
 }

@@ -6,8 +6,6 @@ public class DS_SkinnedDecals : SkinnedDecals
     protected override SkinnedDecalsMeshRenderer AddSkinnedDecalsMeshRendererComponentToGameObject(GameObject a_GameObject)
     {
         // Skinned renderers created here are always the DS_SkinnedDecalsMeshRenderer subclass.
-        SkinnedDecalsMeshRenderer instance = a_GameObject.AddComponent<DS_SkinnedDecalsMeshRenderer>();
-
-        return instance;
+        return a_GameObject.AddComponent<DS_SkinnedDecalsMeshRenderer>();
     }
 }

@@ -80,10 +80,9 @@ public class IngameGui : MonoBehaviour {
 			once_Hurricane=true;
 			is_Waiting_For_Hurricane=false;
 			
-			Image m_image = Hurricane_Refresh_Content.GetComponent<Image> ();
-			Color new_color=m_image.color;
+			Color new_color=Hurricane_Refresh_Content.color;
 			new_color.a = 0.0f;
-			m_image.color = new_color;
+			Hurricane_Refresh_Content.color = new_color;
 			Hurricane_Refresh_Content.raycastTarget=false;
 		}
 
@@ -95,10 +94,9 @@ public class IngameGui : MonoBehaviour {
 			once_Sword=true;
 			is_Waiting_For_Sword=false;
 			
-			Image m_image = Sword_Refresh_Content.GetComponent<Image> ();
-			Color new_color=m_image.color;
+			Color new_color=Sword_Refresh_Content.color;
 			new_color.a = 0.0f;
-			m_image.color = new_color;
+			Sword_Refresh_Content.color = new_color;
 			Sword_Refresh_Content.raycastTarget=false;
 		}
 	}
@@ -504,10 +502,9 @@ public class IngameGui : MonoBehaviour {
 		once_Hurricane=false;
 		is_Waiting_For_Hurricane=true;
 		
-		Image m_image = Hurricane_Refresh_Content.GetComponent<Image> ();
-		Color new_color=m_image.color;
+		Color new_color=Hurricane_Refresh_Content.color;
 		new_color.a = 0.5f;
-		m_image.color = new_color;		
+		Hurricane_Refresh_Content.color = new_color;		
 	}
 
 
@@ -524,10 +521,9 @@ public class IngameGui : MonoBehaviour {
 		once_Sword=false;
 		is_Waiting_For_Sword=true;
 		
-		Image m_image = Sword_Refresh_Content.GetComponent<Image> ();
-		Color new_color=m_image.color;
+		Color new_color=Sword_Refresh_Content.color;
 		new_color.a = 0.5f;
-		m_image.color = new_color;		
+		Sword_Refresh_Content.color = new_color;		
 	}
 
 

@@ -60,7 +60,7 @@ public class moving_car_script : MonoBehaviour
         if (target_transform == position[i])
         {
             i = i + 1;
-            if (i >= (position.Length)-0)
+            if (i >= position.Length)
             {
                 i = 0;
                 // This swaps pairs from both ends. With an odd length, the middle element stays

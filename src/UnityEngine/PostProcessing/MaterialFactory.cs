@@ -24,12 +24,11 @@ namespace UnityEngine.PostProcessing
                 if (shader == null) throw new System.ArgumentException(string.Format("Shader not found ({0})", shaderName));
                 // The name keeps only the text after the last '/'. For example, "Hidden/Foo" gives
                 // "PostFX - Foo". With no '/', LastIndexOf returns -1 and the whole name is kept.
-                var material = new Material(shader)
+                result = new Material(shader)
                 {
                     name = string.Format("PostFX - {0}", shaderName.Substring(shaderName.LastIndexOf("/") + 1)),
                     hideFlags = HideFlags.DontSave
                 };
-                result = material;
                 m_Materials.Add(shaderName, result);
             }
 
@@ -38,11 +37,9 @@ namespace UnityEngine.PostProcessing
 
         public void Dispose()
         {
-            System.Collections.Generic.Dictionary<string, Material>.Enumerator enumerator = m_Materials.GetEnumerator();
-            while (enumerator.MoveNext())
+            foreach (Material material in m_Materials.Values)
             {
-                Material current = enumerator.Current.Value;
-                GraphicsUtils.Destroy(current);
+                GraphicsUtils.Destroy(material);
             }
             // Clearing matters: otherwise Get would return materials that were already destroyed.
             m_Materials.Clear();
