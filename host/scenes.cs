@@ -79,8 +79,8 @@ public static class scenes
         follow.cam_obj = obj("cam_obj");
         follow.right_obj = obj("right_anchor", position: new Vector3(2, 3, -6));
         follow.left_obj = obj("left_anchor", position: new Vector3(-2, 3, -6));
-        var orbit_camera = obj("camera_2", active: false);
-        var orbit = add<fixed_angle_camera>(orbit_camera);
+        var fixed_camera_obj = obj("camera_2", active: false);
+        var fixed_camera = add<fixed_angle_camera>(fixed_camera_obj);
 
         var gui_obj = obj("Ingamegui", tag: "Ingamegui");
         add<GameManager>(gui_obj);
@@ -134,7 +134,7 @@ public static class scenes
         starter.ingame_panel = ingame;
         starter.vocals_sound = gui.vocals_sound;
         starter.info = panel("info", false);
-        starter.camera_obj = orbit_camera;
+        starter.camera_obj = fixed_camera_obj;
 
         for (int i = 1; i <= 2; i++) {
             var enemy = obj("enemy_" + i, tag: "Enemy", position: new Vector3(4 * i, 0, 12));
@@ -153,9 +153,9 @@ public static class scenes
         add<ads_manager>(obj("ads_obj", tag: "ads_obj"));
         add<array_class_of_trans>(obj("transforms")).class_of_trans_array = new class_of_trans[0];
 
-        // game_starter places the player in its Awake; the orbit camera follows it from its Start.
+        // game_starter places the player in its Awake; the fixed-angle camera follows it from its Start.
         root.SetActive(true);
-        orbit.target = GameObject.FindGameObjectWithTag("Player");
+        fixed_camera.target = GameObject.FindGameObjectWithTag("Player");
     }
 
     static GameObject loading_panel(GameObject parent)

@@ -42,17 +42,17 @@ public class world_tests : game_test
     }
 
     [Fact]
-    public void the_orbit_camera_keeps_its_offset_turned_208_degrees()
+    public void the_fixed_angle_camera_keeps_its_offset_turned_208_degrees()
     {
         var target = obj("target", new Vector3(2, 0, 3));
-        var orbit = obj("orbit", new Vector3(0, 5, -10)).AddComponent<fixed_angle_camera>();
-        orbit.target = target;
+        var fixed_camera = obj("fixed_camera", new Vector3(0, 5, -10)).AddComponent<fixed_angle_camera>();
+        fixed_camera.target = target;
         Engine.Frame();
-        near(new Vector3(8.4606f, 5, 10.8906f), orbit.transform.position);
+        near(new Vector3(8.4606f, 5, 10.8906f), fixed_camera.transform.position);
         target.transform.position = new Vector3(4, 0, 3);
         Engine.Frame();
-        near(new Vector3(10.4606f, 5, 10.8906f), orbit.transform.position);
-        near(target.transform.position, orbit.transform.position + orbit.transform.forward * Vector3.Distance(target.transform.position, orbit.transform.position));
+        near(new Vector3(10.4606f, 5, 10.8906f), fixed_camera.transform.position);
+        near(target.transform.position, fixed_camera.transform.position + fixed_camera.transform.forward * Vector3.Distance(target.transform.position, fixed_camera.transform.position));
     }
 
     [Fact]
